@@ -1,0 +1,7 @@
+namespace YOLO
+{
+    public interface IEntityFilter<T>
+    {
+        bool Filter(T entity);
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+namespace YOLO
+{
+	public class PunchPositionFX : MonoBehaviour, ICacheableComponent, ILabelledComponent, IEntityComponent
+	{
+		[SerializeField, DisableInPlayMode, Label] private string label;
+		[SerializeField, DisableInPlayMode, MandatoryReference] private Transform target;
+		
+		[Header("Play behaviour")]
+		[SerializeField] private Vector3 punch = Vector3.one;
+		[SerializeField] private float duration = 1.0f;
+		[SerializeField] private int vibrato = 1;
+		[SerializeField] private float elasticity = 10;
+		[SerializeField] private bool snapping;
+		[SerializeField] private Ease ease;
+		[SerializeField] private float delay;
+
+		[Header("Stop behaviour")]
+		[SerializeField] private TweenerStopBehavior type;
+
+		[Header("Audio")]
+		[SerializeField] private AudioClip audioClip;
+		[SerializeField] private AudioSource audioSource;
+
+		private Tweener tweener;
+
+		public string Label => label;
+
+		private void Awake()
+		{
+			if (audioSource == null)
+			{
+				audioSource = GetComponent<AudioSource>();
+			}
+		}
+
+		public void AfterSpawn() { }
+
+		public void Play(Action onCompleteCallback = null)
+		{
+			Play(punch, duration, vibrato, elasticity, snapping, onCompleteCallback);
+		}
+
+		public void Play(Vector3 customPunch, float customDuration, Action onCompleteCallback = null)
+		{
+			Play(customPunch, customDuration, vibrato, elasticity, snapping, onCompleteCallback);
+		}
+
+		public void Play(Vector3 customPunch, float customDuration, int customVibrato, float customElasticity, bool customSnapping, Action onCompleteCallback = null)
+		{
+			// As with LocalMoveFX, only Stop resets tweener, so after the first completed punch
+			// Play is a no-op until Stop is called.
+			if (tweener == null)
+			{
+				tweener = target.transform.DOPunchPosition(customPunch, customDuration, customVibrato, customElasticity, customSnapping).SetEase(ease).SetDelay(delay);
+
+				if (onCompleteCallback != null)
+				{
+					tweener.OnComplete(() => onCompleteCallback());
+				}
+				
+				if (audioSource != null && audioClip != null)
+				{
+					audioSource.PlayOneShot(audioClip);
+				}
+			}
+		}
+
+		public void Stop()
+		{
+			if (tweener != null)
+			{
+				// Completing snaps the punch to its end, where the target is back at its start
+				// position, and the OnComplete callback runs.
+				tweener.Kill(type == TweenerStopBehavior.CompleteAndInvokeCallbacks);
+				tweener = null;
+				
+				if (audioSource != null && audioClip != null)
+				{
+					audioSource.Stop();
+				}
+			}
+		}
+
+		public void BeforeUnspawn()
+		{
+			Stop();
+		}
+	}
+}

@@ -1,0 +1,91 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+namespace YOLO
+{
+	public class PunchScaleFX : MonoBehaviour, ICacheableComponent, ILabelledComponent, IEntityComponent
+	{
+		[SerializeField, DisableInPlayMode, Label] private string label;
+		[SerializeField, DisableInPlayMode, MandatoryReference] private Transform target;
+		
+		[Header("Play behaviour")]
+		[SerializeField] private Vector3 punch = Vector3.one;
+		[SerializeField] private float duration = 1.0f;
+		[SerializeField] private int vibrato = 1;
+		[SerializeField] private float elasticity = 10;
+		[SerializeField] private Ease ease;
+		[SerializeField] private float delay;
+
+		[Header("Stop behaviour")]
+		[SerializeField] private TweenerStopBehavior type;
+
+		[Header("Audio")]
+		[SerializeField] private AudioClip audioClip;
+		[SerializeField] private AudioSource audioSource;
+
+		private Tweener tweener;
+
+		public string Label => label;
+
+		private void Awake()
+		{
+			if (audioSource == null)
+			{
+				audioSource = GetComponent<AudioSource>();
+			}
+		}
+
+		public void AfterSpawn() { }
+
+		public void Play(Action onCompleteCallback = null)
+		{
+			Play(punch, duration, vibrato, elasticity, onCompleteCallback);
+		}
+
+		public void Play(Vector3 customPunch, float customDuration, Action onCompleteCallback = null)
+		{
+			Play(customPunch, customDuration, vibrato, elasticity, onCompleteCallback);
+		}
+
+		public void Play(Vector3 customPunch, float customDuration, int customVibrato, float customElasticity, Action onCompleteCallback = null)
+		{
+			// Replays are ignored until Stop clears tweener, even after the punch has completed.
+			if (tweener == null)
+			{
+				tweener = target.transform.DOPunchScale(customPunch, customDuration, customVibrato, customElasticity).SetEase(ease).SetDelay(delay);
+
+				if (onCompleteCallback != null)
+				{
+					tweener.OnComplete(() => onCompleteCallback());
+				}
+
+				if (audioSource != null && audioClip != null)
+				{
+					audioSource.PlayOneShot(audioClip);
+				}
+			}
+		}
+
+		public void Stop()
+		{
+			if (tweener != null)
+			{
+				// Completing snaps the scale to its end state and runs the callback. Killing
+				// without completing can leave the target mid-punch.
+				tweener.Kill(type == TweenerStopBehavior.CompleteAndInvokeCallbacks);
+				tweener = null;
+				
+				if (audioSource != null && audioClip != null)
+				{
+					audioSource.Stop();
+				}
+			}
+		}
+
+		public void BeforeUnspawn()
+		{
+			Stop();
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace YOLO
+{
+    public enum TweenerStopBehavior { CompleteAndInvokeCallbacks, JustKill }
+}
