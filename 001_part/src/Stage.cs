@@ -40,6 +40,7 @@ public class Stage : MonoBehaviour
 	private int day = 1;
 	
 	public int NumConcert => ruleSetIndex + 1;
+	public int Day => day;
 	
 	public StageData Data => data;
 	public IComponentCacheHandler Components => componentCache;
@@ -81,6 +82,11 @@ public class Stage : MonoBehaviour
 	{
 		// Gives the active state its Exit when the stage is torn down.
 		stateMachine.Exit();
+	}
+	
+	public void NextDay()
+	{
+		this.day++;
 	}
 	
 	public void PrepareNextConcert()

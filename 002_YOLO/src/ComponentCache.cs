@@ -10,7 +10,7 @@ namespace YOLO
 
 		private readonly Dictionary<Type, object> componentsByType;
 		private readonly Dictionary<int, object> componentsByLabel;
-		private readonly List<IEntity> entityComponents;
+		private readonly List<IEntityComponent> entityComponents;
 		private readonly GameObject root;
 
 		public ComponentCache(GameObject root)
@@ -18,7 +18,7 @@ namespace YOLO
 			this.root = root;
 			componentsByType = new Dictionary<Type, object>();
 			componentsByLabel = new Dictionary<int, object>();
-			entityComponents = new List<IEntity>();
+			entityComponents = new List<IEntityComponent>();
 		}
 
 		/// <summary>
@@ -51,11 +51,9 @@ namespace YOLO
 					componentsByType.Add(cacheableComponent.GetType(), cacheableComponent);
 				}
 
-				// Only components implementing IEntity get the spawn hooks. Components
-				// implementing just IEntityComponent are not added by this check.
-				if (cacheableComponent is IEntity)
+				if (cacheableComponent is IEntityComponent)
 				{
-					entityComponents.Add((IEntity)cacheableComponent);
+					entityComponents.Add((IEntityComponent)cacheableComponent);
 				}
 			}
 

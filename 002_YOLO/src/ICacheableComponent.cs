@@ -1,0 +1,9 @@
+namespace YOLO
+{
+    /// <summary>
+    /// Marks a component that ComponentCache.AddCacheableComponents collects.
+    /// </summary>
+    public interface ICacheableComponent
+    {
+    }
+}
