@@ -609,7 +609,7 @@ namespace UnityEngine
             && type != typeof(string) && !(type.Namespace ?? "").StartsWith("System");
 
         private static bool IsSerialized(FieldInfo field) =>
-            !field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType)
+            (field.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof(Delegate).IsAssignableFrom(field.FieldType)
             && (field.IsPublic || field.IsDefined(typeof(SerializeField)));
 
         private static IEnumerable<FieldInfo> Fields(Type type, Type stopAt)
