@@ -101,6 +101,19 @@ public class YoloComponentTests : PlayTest
         Near(start, read());
         Assert.Equal(1, done);
         Assert.Single(Player.Find<AudioSource>().Single().oneShots);
+
+        fx.Stop();
+        fx.Play((Action)(() => done++));
+        Host.Wait(0.1f);
+        fx.Stop();
+        Near(start, read());
+        Assert.Equal(2, done);
+        ((Component)fx).Set("type", TweenerStopBehavior.JustKill);
+        fx.Play((Action)(() => done++));
+        Host.Wait(0.1f);
+        fx.Stop();
+        Assert.True((read() - start).sqrMagnitude > 0.01f);
+        Assert.Equal(2, done);
     }
 
     [Fact]
