@@ -73,8 +73,8 @@ public class ConcertTests : PlayTest
     public void TheLastConcertGoesBackHome()
     {
         Place(0, 1, 3, 4);
-        // Each day lasts 0.05 s, counted in whole frames.
-        Host.Wait(2.1f + 100 * 4 / 60f);
+        // The result lasts 2 s; each day 0.05 s, which the timer sees after 3 or 4 frames.
+        Host.Wait(2.5f + 100 * 4 / 60f);
         Assert.True(stage.States.CurrentStateEquals<StagePreparingState>());
         Assert.Equal("Last concert", stage.Data.title.text);
         Assert.Equal("100", stage.dayNumber.text);
