@@ -71,8 +71,8 @@ namespace UnityEngine
             {
                 foreach (var component in wasActive.SelectMany(o => o.components))
                 {
-                    if (component.awoken && component is Behaviour b && b.enabled) Player.Send(component, "OnDisable");
-                    Player.coroutines.ForEach(c => c.done |= c.owner == component);
+                    Player.SendOnDisable(component);
+                    (component as MonoBehaviour)?.StopAllCoroutines();
                 }
             }
             else if (activeInHierarchy && !Player.building)
@@ -372,14 +372,21 @@ namespace UnityEngine
             try { scenes[name](); }
             finally { building = false; }
             Awaken(objects.Skip(first).Where(o => o.activeInHierarchy).SelectMany(o => o.components)
-                .OrderBy(c => c.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList());
+                .OrderBy(ExecutionOrder).ToList());
         }
 
         private static bool Runs(Behaviour b) => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
 
         private static List<MonoBehaviour> Behaviours() =>
             objects.SelectMany(o => o.components.OfType<MonoBehaviour>())
-                .OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
+                .OrderBy(ExecutionOrder).ToList();
+
+        private static int ExecutionOrder(Component component) => component.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0;
+
+        internal static void SendOnDisable(Component component)
+        {
+            if (component.awoken && component is Behaviour b && b.enabled) Send(component, "OnDisable");
+        }
 
         internal static IEnumerable<GameObject> Tree(GameObject root) =>
             new[] { root }.Concat(root.transform.children.ToList().SelectMany(t => Tree(t.gameObject)));
@@ -488,7 +495,7 @@ namespace UnityEngine
             }
             else if (target is Component component)
             {
-                if (component.awoken && component is Behaviour b && b.enabled && component.gameObject.activeInHierarchy) Send(component, "OnDisable");
+                if (component.gameObject.activeInHierarchy) SendOnDisable(component);
                 if (component.awoken) Send(component, "OnDestroy");
                 component.gameObject.components.Remove(component);
                 component.destroyed = true;
@@ -504,7 +511,7 @@ namespace UnityEngine
             {
                 foreach (var c in go.components.ToList())
                 {
-                    if (c.awoken && c is Behaviour b && b.enabled) Send(c, "OnDisable");
+                    SendOnDisable(c);
                 }
             }
             foreach (var c in all.SelectMany(o => o.components).ToList())
