@@ -89,7 +89,7 @@ public static class Host
     {
         foreach (var r in Player.Find<SpriteRenderer>())
         {
-            Console.WriteLine($"sprite {r.name} at {r.transform.position}: {r.sprite?.name ?? "none"}, order {r.sortingOrder}");
+            Console.WriteLine($"sprite {r.name} at {r.transform.position}: {r.sprite?.name ?? "none"}, order {r.sortingOrder} {r.color}");
         }
         foreach (var t in Player.Find<Text>()) Console.WriteLine($"text {t.name}: {t.text?.Replace("\n", " / ")} {t.color}");
         foreach (var i in Player.Find<Image>()) Console.WriteLine($"image {i.name}: {i.sprite?.name ?? "none"} {i.color}");
