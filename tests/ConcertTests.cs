@@ -37,6 +37,7 @@ public class ConcertTests : PlayTest
     public void ARightArrangementWinsAndTheNextConcertsDaysBegin()
     {
         Assert.Equal("First concert", stage.Data.title.text);
+        Assert.Equal(Stage.MUSIC_STATE_PLAYING, Music["state"]);
         Place(0, 1, 3, 4);
 
         Assert.Equal(1, stage.concertsOk);

@@ -117,9 +117,9 @@ public class Stage : MonoBehaviour
 	
 	public void StartMusicEventInstance()
 	{
+		this.musicEventInstance = RuntimeManager.CreateInstance(this.musicEvent);
 		this.musicianManager.MuteAll();
 		this.ChangeMusicState(MUSIC_STATE_PLAYING);
-		this.musicEventInstance = RuntimeManager.CreateInstance(this.musicEvent);
 		this.musicEventInstance.start();
 		// Releasing right after start lets FMOD free the instance once it stops. The handle still
 		// takes parameter calls until then.
