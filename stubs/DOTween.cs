@@ -42,6 +42,9 @@ namespace DG.Tweening
             killed = true;
         }
 
+        /// <summary>False once the tween has completed or been killed.</summary>
+        public bool IsActive() => !killed;
+
         internal static void UpdateAll(float deltaTime)
         {
             int count = all.Count;

@@ -52,6 +52,10 @@ public class YoloComponentTests : PlayTest
         Near(new Vector3(1, 2), target.localPosition);
         Assert.Equal(1, done);
         Assert.Single(audio.oneShots);
+        target.localPosition = Vector3.zero;
+        fx.Play();
+        Host.Wait(0.25f);
+        Near(new Vector3(0.5f, 1), target.localPosition, 0.05f);
 
         fx.Stop();
         Assert.False(audio.isPlaying);
@@ -101,6 +105,9 @@ public class YoloComponentTests : PlayTest
         Near(start, read());
         Assert.Equal(1, done);
         Assert.Single(Player.Find<AudioSource>().Single().oneShots);
+        fx.Play();
+        Host.Wait(0.1f);
+        Assert.True((read() - start).sqrMagnitude > 0.01f);
 
         fx.Stop();
         fx.Play((Action)(() => done++));
@@ -216,7 +223,9 @@ public class YoloComponentTests : PlayTest
         shake.Decrease();
         Assert.False(moves());
         shake.Increase(5);
+        Player.Frame();
         shake.Stop();
+        Assert.Equal(Vector3.zero, shake.transform.localPosition);
         Assert.False(moves());
     }
 

@@ -49,9 +49,9 @@ namespace YOLO
 
 		public void Play(Vector3 customEndValue, float customDuration, bool customSnapping, Action onCompleteCallback = null)
 		{
-			// While a tween is live, further Play calls do nothing, even their callbacks. Only
-			// Stop clears tweener, so a tween that finished on its own still blocks replays.
-			if (tweener == null)
+			// While a tween is live, further Play calls do nothing, even their callbacks. Once it
+			// has finished or been stopped, Play starts a new one.
+			if (tweener == null || !tweener.IsActive())
 			{
 				tweener = target.transform.DOLocalMove(customEndValue, customDuration, customSnapping).SetEase(ease).SetDelay(delay);
 

@@ -53,6 +53,10 @@ namespace YOLO
         public void ReleaseInstance(T instance)
         {
             instance.gameObject.SetActive(false);
+            if (releaseContainer != null)
+            {
+                instance.transform.parent = releaseContainer;
+            }
             pool.Release(instance);
         }
 

@@ -51,9 +51,9 @@ namespace YOLO
 
 		public void Play(Vector3 customPunch, float customDuration, int customVibrato, float customElasticity, bool customSnapping, Action onCompleteCallback = null)
 		{
-			// As with LocalMoveFX, only Stop resets tweener, so after the first completed punch
-			// Play is a no-op until Stop is called.
-			if (tweener == null)
+			// As with LocalMoveFX, Play is a no-op while a punch is running, and starts a new one
+			// once it has finished or been stopped.
+			if (tweener == null || !tweener.IsActive())
 			{
 				tweener = target.transform.DOPunchPosition(customPunch, customDuration, customVibrato, customElasticity, customSnapping).SetEase(ease).SetDelay(delay);
 

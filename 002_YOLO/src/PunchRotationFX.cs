@@ -50,9 +50,9 @@ namespace YOLO
 
 		public void Play(Vector3 customPunch, float customDuration, int customVibrato, float customElasticity, Action onCompleteCallback = null)
 		{
-			// A second Play while a punch is running or finished but not stopped is ignored,
+			// A second Play while a punch is running is ignored,
 			// callback included.
-			if (tweener == null)
+			if (tweener == null || !tweener.IsActive())
 			{
 				tweener = target.transform.DOPunchRotation(customPunch, customDuration, customVibrato, customElasticity).SetEase(ease).SetDelay(delay);
 

@@ -50,8 +50,8 @@ namespace YOLO
 
 		public void Play(Vector3 customPunch, float customDuration, int customVibrato, float customElasticity, Action onCompleteCallback = null)
 		{
-			// Replays are ignored until Stop clears tweener, even after the punch has completed.
-			if (tweener == null)
+			// Replays are ignored while the punch is running.
+			if (tweener == null || !tweener.IsActive())
 			{
 				tweener = target.transform.DOPunchScale(customPunch, customDuration, customVibrato, customElasticity).SetEase(ease).SetDelay(delay);
 

@@ -66,6 +66,7 @@ namespace YOLO
 		public void Stop()
 		{
 			shakeLevel = 0;
+			transform.localPosition = Vector3.zero;
 		}
 	}
 }
