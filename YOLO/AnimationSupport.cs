@@ -1,4 +1,4 @@
- using System;
+using System;
 using UnityEngine;
 using UnityEngine.Animations;
 
@@ -8,7 +8,7 @@ namespace YOLO
 	public class AnimationSupport : MonoBehaviour, ICacheableComponent
 	{	
 		public const string STRING_PARAMETER_DONE = "DONE";
-		public static readonly int STRING_PARAMETER_DONE_HASH_CODE = "DONE".GetHashCode();
+		public static readonly int STRING_PARAMETER_DONE_HASH_CODE = STRING_PARAMETER_DONE.GetHashCode();
 
 		private Animator animator;
 
@@ -36,9 +36,7 @@ namespace YOLO
 		{
 			// A null parameter throws here; the check compares hash codes rather than the strings
 			// themselves.
-			bool result = stringParameter.GetHashCode() == STRING_PARAMETER_DONE_HASH_CODE;
-
-			return result;
+			return stringParameter.GetHashCode() == STRING_PARAMETER_DONE_HASH_CODE;
 		}
 	}
 }
