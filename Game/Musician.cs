@@ -259,8 +259,8 @@ public class Musician : MonoBehaviour, IEntity
     {
         if (isDraggable && dragActive)
         {
-            var aux = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position - dragOffset;
-            transform.Translate(aux);
+            var translation = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position - dragOffset;
+            transform.Translate(translation);
         }
     }
     

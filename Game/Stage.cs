@@ -152,7 +152,7 @@ public class Stage : MonoBehaviour
 	public void ChangeMusicState(int state)
 	{
 		// Takes one of the MUSIC_STATE_* values: 0 playing, 1 winning, 2 losing.
-		this.musicEventInstance.setParameterByName("state", (float) state);
+		this.musicEventInstance.setParameterByName("state", state);
 	}
 
 	public float GetMusicianFMODParameter(Musician.Instrument musicianType)
